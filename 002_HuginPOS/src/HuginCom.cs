@@ -126,23 +126,27 @@ namespace HuginPOS
                             File.Copy("HuginAlpha.txt", "HASatis.txt");
                              
                             //Yedek folder ile birlikte alınıyor.
-                            File.Copy(@"HuginAlpha.txt", "POSGENEL\\YEDEK\\" + DateTime.Now.Hour.ToString() + "-" + DateTime.Now.Minute.ToString() + "_" + DateTime.Now.ToShortDateString() + "_Satis.txt");
+                            // A '/' in the short date would make folders of the name, so it becomes '.'.
+                            File.Copy(@"HuginAlpha.txt", "POSGENEL\\YEDEK\\" + DateTime.Now.Hour.ToString() + "-" + DateTime.Now.Minute.ToString() + "_" + DateTime.Now.ToShortDateString().Replace('/', '.') + "_Satis.txt");
                             
                             // Clearing comes after both copies, so sales are only wiped from the
-                            // register once they exist on disk. The return value is not checked.
-                            HuginModules.gfiProgramPluSalesClearOnly(1); //Alınan satışları temizler.
-                            pDosyaOku.WriteLine("Satışlar Alındı. Satışları sisteme aktarabilirsiniz.");
+                            // register once they exist on disk. Only a result of 1 counts as cleared.
+                            srsonuc = HuginModules.gfiProgramPluSalesClearOnly(1); //Alınan satışları temizler.
+                            if (srsonuc == 1)
+                                pDosyaOku.WriteLine("Satışlar Alındı. Satışları sisteme aktarabilirsiniz.");
+                            else
+                                pDosyaOku.WriteLine("Satışlar temizlenemedi.");
                         }
                         else
                             pDosyaOku.WriteLine("Henüz Satış Yoktur...");
                             
                         pDosyaOku.Close();
                         HuginModules.gfiPortClose();
-                        // Both the working file and HASatis.txt are deleted on success. The caller
-                        // must read them through some other route, or take the sales from the
-                        // YEDEK backup.
+                        // The working file is deleted. HASatis.txt stays for the import only when
+                        // the sales were cleared.
                         File.Delete("HuginAlpha.txt");
-                        File.Delete("HASatis.txt");
+                        if (srsonuc != 1)
+                            File.Delete("HASatis.txt");
                     }
                     catch (Exception Ex)
                     {

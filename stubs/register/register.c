@@ -43,10 +43,11 @@ short gfiPortInit(const char *PDeviceName, int PBaudrate, int PDataBits, int PSt
     return 1;
 }
 
-/* 1 when the memory file exists and can be read and written, else 0. */
+/* 1 when the memory file exists and can be read, else 0. A read-only memory is a register that
+ * answers reports but refuses to take products or to clear its sales. */
 short gfiPortOpen(short RegID)
 {
-    FILE *memory = fopen(port, "r+");
+    FILE *memory = fopen(port, "r");
 
     if (!memory)
         return 0;

@@ -10,11 +10,12 @@ public class RegisterJobTests : IDisposable
 {
     static readonly Encoding Turkish = CodePagesEncodingProvider.Instance.GetEncoding(1254)!;
 
-    // The program's project folder and the product file its register library reads and writes.
-    static readonly Dictionary<string, (string Folder, string ProductFile)> Programs = new()
+    // The program's project folder, the product file its register library reads and writes, and
+    // the file satisAl leaves the sales in for the import.
+    static readonly Dictionary<string, (string Folder, string ProductFile, string SalesFile)> Programs = new()
     {
-        ["FacitCom"] = ("001_FacitCom/src/FacitCom", "Facit495.txt"),
-        ["HuginPOS"] = ("002_HuginPOS/src", "HuginAlpha.txt"),
+        ["FacitCom"] = ("001_FacitCom/src/FacitCom", "Facit495.txt", "FacitSatis.txt"),
+        ["HuginPOS"] = ("002_HuginPOS/src", "HuginAlpha.txt", "HASatis.txt"),
     };
 
     readonly string folder = Directory.CreateTempSubdirectory("register-job-").FullName;
@@ -36,7 +37,12 @@ public class RegisterJobTests : IDisposable
 
     void Run(string program, string command)
     {
-        var start = new ProcessStartInfo("mono") { WorkingDirectory = folder, UseShellExecute = false };
+        // As root, the program runs without the right to override file modes, as a shop's user would.
+        var start = Environment.UserName == "root"
+            ? new ProcessStartInfo("setpriv") { ArgumentList = { "--bounding-set=-dac_override", "mono" } }
+            : new ProcessStartInfo("mono");
+        start.WorkingDirectory = folder;
+        start.UseShellExecute = false;
         start.ArgumentList.Add(ExePath(program));
         start.ArgumentList.Add(command);
         start.ArgumentList.Add("COM1");
@@ -89,6 +95,7 @@ public class RegisterJobTests : IDisposable
         string backup = Assert.Single(Directory.GetFiles(PathOf("POSGENEL/YEDEK")));
         Assert.Matches(@"^\d{1,2}-\d{1,2}_\d{2}\.\d{2}\.\d{4}_Satis\.txt$", Path.GetFileName(backup));
         Assert.Equal(new[] { "1001;Ekmek;5,00\t3", "1003;Çay;80,00\t12" }, File.ReadAllLines(backup, Turkish));
+        Assert.Equal(File.ReadAllLines(backup, Turkish), File.ReadAllLines(PathOf(Programs[program].SalesFile), Turkish));
         Assert.Equal(new[] { "1001;Ekmek;5,00\t0", "1002;Süt;12,50\t0", "1003;Çay;80,00\t0" }, Memory());
         Assert.Equal("Satışlar Alındı. Satışları sisteme aktarabilirsiniz.", Read("posislem.txt"));
         Assert.Equal("", Read("log.txt"));
@@ -107,6 +114,19 @@ public class RegisterJobTests : IDisposable
         Assert.Empty(Directory.GetFiles(PathOf("POSGENEL/YEDEK")));
         Assert.Equal("Henüz Satış Yoktur...", Read("posislem.txt"));
         Assert.Equal(new[] { "1001;Ekmek;5,00\t0" }, Memory());
+    }
+
+    [Fact]
+    public void SatisAl_when_the_register_refuses_to_clear_does_not_report_the_sales_as_taken()
+    {
+        PrepareRegister("1001;Ekmek;5,00\t3");
+        File.SetUnixFileMode(PathOf("COM1"), UnixFileMode.UserRead);
+
+        Run("FacitCom", "satisAl");
+
+        Assert.Equal("Satışlar temizlenemedi.", Read("posislem.txt"));
+        Assert.False(File.Exists(PathOf("FacitSatis.txt")));
+        Assert.Equal(new[] { "1001;Ekmek;5,00\t3" }, Memory());
     }
 
     [Theory]

@@ -101,14 +101,20 @@ namespace FacitCom
                             File.Delete("FacitSatis.txt");
                             File.Copy("Facit495.txt", @"FacitSatis.txt");
                             // The backup name has the form hour-minute_date_Satis.txt, for example
-                            // 9-5_<short date>_Satis.txt. If the short date format contains '/',
-                            // the path is invalid and the copy throws before the sales are
-                            // cleared.
-                            File.Copy("Facit495.txt", @"POSGENEL\YEDEK\" + DateTime.Now.Hour.ToString() + "-" + DateTime.Now.Minute.ToString() + "_" + DateTime.Now.ToShortDateString() + "_Satis.txt");
+                            // 9-5_<short date>_Satis.txt. A '/' in the short date would make
+                            // folders of the name, so it becomes '.'.
+                            File.Copy("Facit495.txt", @"POSGENEL\YEDEK\" + DateTime.Now.Hour.ToString() + "-" + DateTime.Now.Minute.ToString() + "_" + DateTime.Now.ToShortDateString().Replace('/', '.') + "_Satis.txt");
                             // Sales are cleared only after both copies succeed, so a failed copy
                             // leaves the sales on the register.
-                            FacitModules.gfiProgramPluSalesClearOnly(1);
-                            posislem.WriteLine("Satışlar Alındı. Satışları sisteme aktarabilirsiniz.");                          
+                            k = Convert.ToInt32(FacitModules.gfiProgramPluSalesClearOnly(1));
+                            if (k == 1)
+                            {
+                                posislem.WriteLine("Satışlar Alındı. Satışları sisteme aktarabilirsiniz.");
+                            }
+                            else
+                            {
+                                posislem.WriteLine("Satışlar temizlenemedi.");
+                            }
                         }
                         else
                         {
@@ -117,7 +123,11 @@ namespace FacitCom
                         posislem.Close();
                         FacitModules.gfiPortClose();
                         File.Delete("Facit495.txt");
-                        File.Delete("FacitSatis.txt");
+                        // FacitSatis.txt stays for the import only when the sales were cleared.
+                        if (k != 1)
+                        {
+                            File.Delete("FacitSatis.txt");
+                        }
                      
                     }
                     catch (Exception e)
