@@ -11,11 +11,11 @@ namespace HuginPOS
     {
         static void Main(string[] args)
         {
-            int e = 0;
+            int sonuc = 0;
             Scripting.FileSystemObject fso = new Scripting.FileSystemObjectClass();
             Scripting.TextStream fp;
-            System.IO.StreamWriter DosyaOku;
-            System.IO.StreamWriter pDosyaOku;
+            System.IO.StreamWriter log;
+            System.IO.StreamWriter posislem;
             short srsonuc = 0;
             
             
@@ -32,8 +32,8 @@ namespace HuginPOS
 
             // log.txt receives errors and posislem.txt receives the result messages. Windows-1254
             // is the Turkish code page.
-            DosyaOku = new System.IO.StreamWriter("log.txt", true, System.Text.Encoding.GetEncoding("windows-1254")); //Dosyalara TR karakter ile kaydetmek için ; Encoding ile bu kod tanımı yapılarak karaterler .txt dosyalarına TR karakter ile yazılır.
-            pDosyaOku = new System.IO.StreamWriter("posislem.txt", true, System.Text.Encoding.GetEncoding("windows-1254"));
+            log = new System.IO.StreamWriter("log.txt", true, System.Text.Encoding.GetEncoding("windows-1254")); //Dosyalara TR karakter ile kaydetmek için ; Encoding ile bu kod tanımı yapılarak karaterler .txt dosyalarına TR karakter ile yazılır.
+            posislem = new System.IO.StreamWriter("posislem.txt", true, System.Text.Encoding.GetEncoding("windows-1254"));
 
             // With no arguments, args[0] throws before any try block, and the process ends with an
             // unhandled exception. An unknown command falls through to default, leaving both files
@@ -49,11 +49,11 @@ namespace HuginPOS
                         HuginModules.gfiPortInit((args[1]).ToString(), 9600, 8, 1, true, true, false, true);
                         // Register ID 1 is used for every call. Only a return of exactly 1 counts
                         // as an open port.
-                        e = Convert.ToInt16(HuginModules.gfiPortOpen(1));
-                        if (e != 1)
+                        sonuc = Convert.ToInt16(HuginModules.gfiPortOpen(1));
+                        if (sonuc != 1)
                         {
-                            DosyaOku.WriteLine("Pos ile iletişim sağlanamadı.");
-                            DosyaOku.Close();
+                            log.WriteLine("Pos ile iletişim sağlanamadı.");
+                            log.Close();
                             // Exit code 0 is used on every path, failures included. The caller
                             // must read log.txt and posislem.txt to learn the outcome.
                             System.Environment.Exit(0);
@@ -68,16 +68,16 @@ namespace HuginPOS
                
                         // The result is treated as success only when it equals 1. Any other value
                         // is reported as a failure in posislem.txt.
-                        e = Convert.ToInt32(HuginModules.gfiProgramPluNewWrite(1));
-                        if (e == 1)
+                        sonuc = Convert.ToInt32(HuginModules.gfiProgramPluNewWrite(1));
+                        if (sonuc == 1)
                         {
-                            pDosyaOku.WriteLine("Ürünler başarı ile gönderildi.");
+                            posislem.WriteLine("Ürünler başarı ile gönderildi.");
                         }
                         else
-                            pDosyaOku.WriteLine("Ürünler gönderilemedi.");
+                            posislem.WriteLine("Ürünler gönderilemedi.");
 
-                        pDosyaOku.Close();
-                        pDosyaOku = null;
+                        posislem.Close();
+                        posislem = null;
                         HuginModules.gfiPortClose();
                         // The product file is deleted after the upload whatever the outcome, so a
                         // failed send must be followed by regenerating HuginAlpha.txt.
@@ -88,8 +88,8 @@ namespace HuginPOS
                     {
                         // As in the other catch, posislem.txt is left unwritten and the port is
                         // not closed before exit.
-                        DosyaOku.WriteLine(@"Ürün Gönderme Başarısız Oldu. Hata: " + Ex.Message);
-                        DosyaOku.Close(); //Değişken boşaltılıyor.
+                        log.WriteLine(@"Ürün Gönderme Başarısız Oldu. Hata: " + Ex.Message);
+                        log.Close(); //Değişken boşaltılıyor.
                         System.Environment.Exit(0); //Programdan çıktım.
                     }
                     break;
@@ -98,11 +98,11 @@ namespace HuginPOS
                     {
                         HuginModules.gfiPortInit((args[1]), 9600, 8, 1, true, true, false, true);
                         
-                        e = Convert.ToInt16(HuginModules.gfiPortOpen(1));   
-                        if (e != 1)
+                        sonuc = Convert.ToInt16(HuginModules.gfiPortOpen(1));   
+                        if (sonuc != 1)
                         {
-                            DosyaOku.WriteLine("Pos ile iletişim sağlanamadı.");
-                            DosyaOku.Close();
+                            log.WriteLine("Pos ile iletişim sağlanamadı.");
+                            log.Close();
                             System.Environment.Exit(0);
                         }
 
@@ -116,8 +116,8 @@ namespace HuginPOS
                         // A result of 1 means the register produced a sales file, HuginAlpha.txt.
                         // Any other result is reported as "no sales yet" and nothing is copied or
                         // cleared.
-                        e = Convert.ToInt32(HuginModules.gfiReportPluX(1));
-                        if (e == 1)
+                        sonuc = Convert.ToInt32(HuginModules.gfiReportPluX(1));
+                        if (sonuc == 1)
                         {
                             //Dosyayı kopyalıyoruz...
                             File.Delete("HASatis.txt");
@@ -133,14 +133,14 @@ namespace HuginPOS
                             // register once they exist on disk. Only a result of 1 counts as cleared.
                             srsonuc = HuginModules.gfiProgramPluSalesClearOnly(1); //Alınan satışları temizler.
                             if (srsonuc == 1)
-                                pDosyaOku.WriteLine("Satışlar Alındı. Satışları sisteme aktarabilirsiniz.");
+                                posislem.WriteLine("Satışlar Alındı. Satışları sisteme aktarabilirsiniz.");
                             else
-                                pDosyaOku.WriteLine("Satışlar temizlenemedi.");
+                                posislem.WriteLine("Satışlar temizlenemedi.");
                         }
                         else
-                            pDosyaOku.WriteLine("Henüz Satış Yoktur...");
+                            posislem.WriteLine("Henüz Satış Yoktur...");
                             
-                        pDosyaOku.Close();
+                        posislem.Close();
                         HuginModules.gfiPortClose();
                         // The working file is deleted. HASatis.txt stays for the import only when
                         // the sales were cleared.
@@ -150,10 +150,10 @@ namespace HuginPOS
                     }
                     catch (Exception Ex)
                     {
-                        // On this path pDosyaOku is never closed, so posislem.txt may be left
+                        // On this path posislem is never closed, so posislem.txt may be left
                         // empty. The port is also not closed explicitly before exit.
-                        DosyaOku.WriteLine("Hata 1:" + Ex.Message);
-                        DosyaOku.Close();
+                        log.WriteLine("Hata 1:" + Ex.Message);
+                        log.Close();
                         System.Environment.Exit(0);
                     }
                     break;

@@ -14,7 +14,7 @@ namespace FacitCom
             // with create=true and closed at once) before products are sent.
             FileSystemObject fso = new FileSystemObject();
             TextStream ts;
-            int k;
+            int sonuc;
             // Each run deletes the old status files, so the logs hold only this run's result.
             if (File.Exists("log.txt")!=false) {
               
@@ -39,8 +39,8 @@ namespace FacitCom
                     {
                    
                         FacitModules.gfiPortInit(args[1].ToString(), 9600, 8, 1, true, true, false,true);//son true break için   true yazılması lazım
-                        k = Convert.ToInt16 (FacitModules.gfiPortOpen(1));
-                        if (k != 1)
+                        sonuc = Convert.ToInt16 (FacitModules.gfiPortOpen(1));
+                        if (sonuc != 1)
                         {
                             log.WriteLine("Pos ile iletişim sağlanamadı.");
                             log.Close();
@@ -53,8 +53,8 @@ namespace FacitCom
                         // write call always finds a file.
                         ts = ((IFileSystem3)fso).OpenTextFile("Facit495.txt", IOMode.ForReading, true, Tristate.TristateUseDefault);
                         ts.Close();
-                        k = Convert.ToInt32(FacitModules.gfiProgramPluNewWrite(1));
-                        if (k == 1)
+                        sonuc = Convert.ToInt32(FacitModules.gfiProgramPluNewWrite(1));
+                        if (sonuc == 1)
                         {
                             posislem.WriteLine("Ürünler başarı ile gönderildi.");
 
@@ -83,8 +83,8 @@ namespace FacitCom
                     try
                     {
                         FacitModules.gfiPortInit(args[1], 9600, 8, 1, true, true, false, true);
-                        k = Convert.ToInt16(FacitModules.gfiPortOpen(1));
-                        if (k != 1)
+                        sonuc = Convert.ToInt16(FacitModules.gfiPortOpen(1));
+                        if (sonuc != 1)
                         {
                             log.WriteLine("Pos ile iletişim sağlanamadı.");
                             log.Close();
@@ -92,8 +92,8 @@ namespace FacitCom
                         }
                         fso = new FileSystemObject();
                         ts = null;
-                        k =Convert.ToInt32 (FacitModules.gfiReportPluX(1));
-                        if (k == 1)
+                        sonuc =Convert.ToInt32 (FacitModules.gfiReportPluX(1));
+                        if (sonuc == 1)
                         {
                             // File.Delete does not throw on a missing file, so the first run is
                             // fine. File.Copy without overwrite would throw if the target
@@ -106,8 +106,8 @@ namespace FacitCom
                             File.Copy("Facit495.txt", @"POSGENEL\YEDEK\" + DateTime.Now.Hour.ToString() + "-" + DateTime.Now.Minute.ToString() + "_" + DateTime.Now.ToShortDateString().Replace('/', '.') + "_Satis.txt");
                             // Sales are cleared only after both copies succeed, so a failed copy
                             // leaves the sales on the register.
-                            k = Convert.ToInt32(FacitModules.gfiProgramPluSalesClearOnly(1));
-                            if (k == 1)
+                            sonuc = Convert.ToInt32(FacitModules.gfiProgramPluSalesClearOnly(1));
+                            if (sonuc == 1)
                             {
                                 posislem.WriteLine("Satışlar Alındı. Satışları sisteme aktarabilirsiniz.");
                             }
@@ -124,7 +124,7 @@ namespace FacitCom
                         FacitModules.gfiPortClose();
                         File.Delete("Facit495.txt");
                         // FacitSatis.txt stays for the import only when the sales were cleared.
-                        if (k != 1)
+                        if (sonuc != 1)
                         {
                             File.Delete("FacitSatis.txt");
                         }
