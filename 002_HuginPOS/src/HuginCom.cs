@@ -1,7 +1,6 @@
 using System;
 using Scripting;
 using System.IO;
-using HuginPOS;
 using System.Runtime.InteropServices;
 using System.Text;
 
@@ -46,10 +45,10 @@ namespace HuginPOS
                         // Port settings are fixed at 9600 baud, 8 data bits and 1 stop bit.
                         // args[1] is the device name, and a missing args[1] throws inside the try
                         // and is logged.
-                        HuginModules.gfiPortInit((args[1]).ToString(), 9600, 8, 1, true, true, false, true);
+                        HuginModules.gfiPortInit(args[1], 9600, 8, 1, true, true, false, true);
                         // Register ID 1 is used for every call. Only a return of exactly 1 counts
                         // as an open port.
-                        sonuc = Convert.ToInt16(HuginModules.gfiPortOpen(1));
+                        sonuc = HuginModules.gfiPortOpen(1);
                         if (sonuc != 1)
                         {
                             log.WriteLine("Pos ile iletişim sağlanamadı.");
@@ -68,7 +67,7 @@ namespace HuginPOS
                
                         // The result is treated as success only when it equals 1. Any other value
                         // is reported as a failure in posislem.txt.
-                        sonuc = Convert.ToInt32(HuginModules.gfiProgramPluNewWrite(1));
+                        sonuc = HuginModules.gfiProgramPluNewWrite(1);
                         if (sonuc == 1)
                         {
                             posislem.WriteLine("Ürünler başarı ile gönderildi.");
@@ -96,9 +95,9 @@ namespace HuginPOS
                 case "satisAl":
                     try
                     {
-                        HuginModules.gfiPortInit((args[1]), 9600, 8, 1, true, true, false, true);
+                        HuginModules.gfiPortInit(args[1], 9600, 8, 1, true, true, false, true);
                         
-                        sonuc = Convert.ToInt16(HuginModules.gfiPortOpen(1));   
+                        sonuc = HuginModules.gfiPortOpen(1);   
                         if (sonuc != 1)
                         {
                             log.WriteLine("Pos ile iletişim sağlanamadı.");
@@ -108,15 +107,12 @@ namespace HuginPOS
 
                         
 
-                        // Only this branch replaces fso. The value is never used afterwards, so
-                        // the work is done by file calls and the native functions.
-                        fso = new Scripting.FileSystemObjectClass();  
                         //Satış Alımı Başlıyor..
                         fp = null;
                         // A result of 1 means the register produced a sales file, HuginAlpha.txt.
                         // Any other result is reported as "no sales yet" and nothing is copied or
                         // cleared.
-                        sonuc = Convert.ToInt32(HuginModules.gfiReportPluX(1));
+                        sonuc = HuginModules.gfiReportPluX(1);
                         if (sonuc == 1)
                         {
                             //Dosyayı kopyalıyoruz...

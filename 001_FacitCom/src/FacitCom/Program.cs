@@ -1,4 +1,3 @@
-using FacitCom;
 using Scripting;
 using System;
 using System.Text;
@@ -16,12 +15,12 @@ namespace FacitCom
             TextStream ts;
             int sonuc;
             // Each run deletes the old status files, so the logs hold only this run's result.
-            if (File.Exists("log.txt")!=false) {
+            if (File.Exists("log.txt")) {
               
                 File.Delete("log.txt");
 
             }
-            if (File.Exists("posislem.txt") != false)
+            if (File.Exists("posislem.txt"))
             {
                 File.Delete("posislem.txt");
             }
@@ -38,8 +37,8 @@ namespace FacitCom
                     try
                     {
                    
-                        FacitModules.gfiPortInit(args[1].ToString(), 9600, 8, 1, true, true, false,true);//son true break için   true yazılması lazım
-                        sonuc = Convert.ToInt16 (FacitModules.gfiPortOpen(1));
+                        FacitModules.gfiPortInit(args[1], 9600, 8, 1, true, true, false,true);//son true break için   true yazılması lazım
+                        sonuc = FacitModules.gfiPortOpen(1);
                         if (sonuc != 1)
                         {
                             log.WriteLine("Pos ile iletişim sağlanamadı.");
@@ -51,9 +50,9 @@ namespace FacitCom
                         ts = null;
                         // create=true makes an empty Facit495.txt if it is missing, so the native
                         // write call always finds a file.
-                        ts = ((IFileSystem3)fso).OpenTextFile("Facit495.txt", IOMode.ForReading, true, Tristate.TristateUseDefault);
+                        ts = fso.OpenTextFile("Facit495.txt", IOMode.ForReading, true, Tristate.TristateUseDefault);
                         ts.Close();
-                        sonuc = Convert.ToInt32(FacitModules.gfiProgramPluNewWrite(1));
+                        sonuc = FacitModules.gfiProgramPluNewWrite(1);
                         if (sonuc == 1)
                         {
                             posislem.WriteLine("Ürünler başarı ile gönderildi.");
@@ -83,16 +82,15 @@ namespace FacitCom
                     try
                     {
                         FacitModules.gfiPortInit(args[1], 9600, 8, 1, true, true, false, true);
-                        sonuc = Convert.ToInt16(FacitModules.gfiPortOpen(1));
+                        sonuc = FacitModules.gfiPortOpen(1);
                         if (sonuc != 1)
                         {
                             log.WriteLine("Pos ile iletişim sağlanamadı.");
                             log.Close();
                             Environment.Exit(0);
                         }
-                        fso = new FileSystemObject();
                         ts = null;
-                        sonuc =Convert.ToInt32 (FacitModules.gfiReportPluX(1));
+                        sonuc = FacitModules.gfiReportPluX(1);
                         if (sonuc == 1)
                         {
                             // File.Delete does not throw on a missing file, so the first run is
@@ -106,7 +104,7 @@ namespace FacitCom
                             File.Copy("Facit495.txt", @"POSGENEL\YEDEK\" + DateTime.Now.Hour.ToString() + "-" + DateTime.Now.Minute.ToString() + "_" + DateTime.Now.ToShortDateString().Replace('/', '.') + "_Satis.txt");
                             // Sales are cleared only after both copies succeed, so a failed copy
                             // leaves the sales on the register.
-                            sonuc = Convert.ToInt32(FacitModules.gfiProgramPluSalesClearOnly(1));
+                            sonuc = FacitModules.gfiProgramPluSalesClearOnly(1);
                             if (sonuc == 1)
                             {
                                 posislem.WriteLine("Satışlar Alındı. Satışları sisteme aktarabilirsiniz.");
