@@ -34,10 +34,8 @@ namespace HuginPOS
             log = new System.IO.StreamWriter("log.txt", true, System.Text.Encoding.GetEncoding("windows-1254")); //Dosyalara TR karakter ile kaydetmek için ; Encoding ile bu kod tanımı yapılarak karaterler .txt dosyalarına TR karakter ile yazılır.
             posislem = new System.IO.StreamWriter("posislem.txt", true, System.Text.Encoding.GetEncoding("windows-1254"));
 
-            // With no arguments, args[0] throws before any try block, and the process ends with an
-            // unhandled exception. An unknown command falls through to default, leaving both files
-            // empty.
-            switch (args[0])
+            // A missing or unknown command falls through to default, leaving both files empty.
+            switch (args.Length > 0 ? args[0] : null)
             {
                 case "urunGonder":
                     try

@@ -35,7 +35,8 @@ public class RegisterJobTests : IDisposable
         return Path.Combine(root.FullName, Programs[program].Folder, "bin", configuration, "net48", program + ".exe");
     }
 
-    void Run(string program, string command)
+    // A null command starts the program with no arguments at all.
+    void Run(string program, string? command)
     {
         // As root, the program runs without the right to override file modes, as a shop's user would.
         var start = Environment.UserName == "root"
@@ -44,12 +45,16 @@ public class RegisterJobTests : IDisposable
         start.WorkingDirectory = folder;
         start.UseShellExecute = false;
         start.ArgumentList.Add(ExePath(program));
-        start.ArgumentList.Add(command);
-        start.ArgumentList.Add("COM1");
+        if (command != null)
+        {
+            start.ArgumentList.Add(command);
+            start.ArgumentList.Add("COM1");
+        }
         start.Environment["MONO_IOMAP"] = "all";
         start.Environment["LANG"] = "tr_TR.UTF-8";
         using var process = Process.Start(start)!;
         Assert.True(process.WaitForExit(60_000), program + " " + command + " did not end");
+        Assert.Equal(0, process.ExitCode);
     }
 
     string PathOf(string file) => Path.Combine(folder, file);
@@ -127,6 +132,17 @@ public class RegisterJobTests : IDisposable
         Assert.Equal("Satışlar temizlenemedi.", Read("posislem.txt"));
         Assert.False(File.Exists(PathOf("FacitSatis.txt")));
         Assert.Equal(new[] { "1001;Ekmek;5,00\t3" }, Memory());
+    }
+
+    [Theory]
+    [InlineData("FacitCom")]
+    [InlineData("HuginPOS")]
+    public void With_no_arguments_the_program_does_nothing(string program)
+    {
+        Run(program, null);
+
+        Assert.Equal("", Read("log.txt"));
+        Assert.Equal("", Read("posislem.txt"));
     }
 
     [Theory]

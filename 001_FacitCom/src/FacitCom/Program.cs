@@ -28,10 +28,9 @@ namespace FacitCom
             // correctly.
             StreamWriter log = new StreamWriter("log.txt",true, Encoding.GetEncoding("windows-1254")) ;
             StreamWriter posislem = new StreamWriter("posislem.txt",true, Encoding.GetEncoding("windows-1254"));
-            // args[0] picks the action and args[1] is the port name. If either argument is
-            // missing, an IndexOutOfRangeException is thrown before any log is written. Any other
-            // action falls through and does nothing.
-            switch (args[0])
+            // args[0] picks the action and args[1] is the port name. A missing action, like any
+            // other action, falls through and does nothing; a missing port name is logged.
+            switch (args.Length > 0 ? args[0] : null)
             {//Serialport aç ve Facit'e erişmeyi dene
                 case "urunGonder":
                     try
